@@ -710,8 +710,7 @@ public class Profile:MonoBehaviour
     {
         XmlNode player = GetNodeOfSelectProfile();
 
-        // When the element is missing, CreateNode does nothing, so the indexer below returns null
-        // for it.
+        // When the element is missing, CreateNode appends it, so the indexer below finds it.
         if (player.SelectSingleNode(elementName) == null)
         {
             CreateNode(player, elementName);
@@ -750,7 +749,7 @@ public class Profile:MonoBehaviour
 
     private static void CreateNode(XmlNode player, string type)
     {
-
+        player.AppendChild(Profile.Document.CreateElement(type));
     }
 
     private static void CreateOptions(XmlNode player)

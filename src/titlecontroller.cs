@@ -41,7 +41,7 @@ public class TitleController : MonoBehaviour
   /// </summary>
   public void Play()
   {
-    if(Options.Instance.DifficultyMode == ShipDifficultyMode.DifficultyModeValues.Casual)
+    if(Options.Instance.DifficultyMode == Difficulty.Casual)
     {
       EnableDifficultyWindow(true);
     }
@@ -71,7 +71,7 @@ public class TitleController : MonoBehaviour
   {
     if(value)
     {
-      if(Options.Instance.DifficultyMode == ShipDifficultyMode.DifficultyModeValues.Casual)
+      if(Options.Instance.DifficultyMode == Difficulty.Casual)
       {
         CasualModeToggle.isOn = true;
       }
