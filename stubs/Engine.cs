@@ -23,9 +23,13 @@ namespace UnityEngine
         static string pendingScene;
         static GameObject lastOver, pressedOn;
 
+        static bool inFrame;
         internal static string activeScene = string.Empty;
         internal static double time;
         internal static int frameCount;
+
+        /// <summary>What the host does between frames counts as the end of the last one.</summary>
+        internal static int NextFrame => inFrame ? frameCount + 1 : frameCount;
 
         internal sealed class Invocation
         {
@@ -65,6 +69,7 @@ namespace UnityEngine
             pendingScene = null;
             activeScene = string.Empty;
             lastOver = pressedOn = null;
+            inFrame = false;
             MouseOver = null;
             time = 0;
             frameCount = 0;
@@ -72,11 +77,14 @@ namespace UnityEngine
             Resources.Clear();
             Input.Clear();
             Application.quitRequested = false;
+            Screen.fullScreen = true;
+            Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
         }
 
         /// <summary>host: runs one frame in Unity's order.</summary>
         public static void Frame()
         {
+            inFrame = true;
             if (pendingScene != null)
             {
                 string name = pendingScene;
@@ -101,7 +109,7 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
 
             foreach (Invocation invocation in invokes.ToArray())
-                if (invocation.frame < frameCount && time >= invocation.due - 1e-6 && invokes.Remove(invocation) && invocation.owner)
+                if (invocation.frame <= frameCount && time >= invocation.due - 1e-6 && invokes.Remove(invocation) && invocation.owner)
                     Call(invocation.owner, invocation.method, 0, null);
 
             SendToAll("OnGUI", true);
@@ -117,6 +125,7 @@ namespace UnityEngine
             frameCount++;
             time = frameCount * Time.deltaTime;
             Input.EndFrame();
+            inFrame = false;
         }
 
         /// <summary>host: the application gains or loses focus.</summary>
@@ -339,7 +348,7 @@ namespace UnityEngine
                 return;
             }
             object yielded = coroutine.routine.Current;
-            coroutine.wakeFrame = frameCount + 1;
+            coroutine.wakeFrame = NextFrame;
             coroutine.wakeAt = time + (yielded is WaitForSeconds wait ? wait.seconds : yielded is WaitForSecondsRealtime real ? real.seconds : 0);
         }
 

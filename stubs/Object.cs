@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -96,6 +97,8 @@ namespace UnityEngine
             return null;
         }
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -180,7 +183,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.time + time, frame = Engine.frameCount });
+            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.time + time, frame = Engine.NextFrame });
         }
 
         public void CancelInvoke(string methodName)
@@ -375,6 +378,7 @@ namespace UnityEngine
                 copy.components.Add(made);
                 map[component] = made;
             }
+            Engine.Refresh(copy, false);
             foreach (Transform child in original.transform)
             {
                 Transform childCopy = CopyTree(child.gameObject, map).transform;

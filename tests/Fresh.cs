@@ -19,6 +19,7 @@ public abstract class Fresh : IDisposable
         Directory.CreateDirectory(Path.Combine(SaveHome, "data"));
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(SaveHome, "data"));
         Profile.Initialized = false;
+        ScenesController.LastActiveScene = null;
     }
 
     /// <summary>The save file, where Profile puts it under LocalApplicationData.</summary>
