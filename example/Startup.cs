@@ -31,8 +31,13 @@ public static class Startup
         Resources.Register("Cursor", new Texture2D(32, 32) { name = "Cursor" });
         Resources.Register("Cursor Cross Mode", new Texture2D(32, 32) { name = "Cursor Cross Mode" });
 
+        for (int world = 1; world <= Worlds; world++)
+            for (int level = 1; level <= Levels / Worlds; level++)
+                Resources.Register("Level Preview/World " + world + "/Level " + level, Art("Preview " + world + "-" + level));
+
         Engine.RegisterScene("Loader", () => LoaderScene.Create(settings));
         Engine.RegisterScene(Scenes.Title, TitleScene.Create);
+        Engine.RegisterScene(Scenes.Home, HomeScene.Create);
         SceneManager.LoadScene("Loader");
         for (int i = 0; i < 3; i++)
             commands.Frame();
