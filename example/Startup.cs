@@ -38,6 +38,7 @@ public static class Startup
         Engine.RegisterScene("Loader", () => LoaderScene.Create(settings));
         Engine.RegisterScene(Scenes.Title, TitleScene.Create);
         Engine.RegisterScene(Scenes.Home, HomeScene.Create);
+        Engine.RegisterScene(Scenes.Gameplay, GameplayScene.Create);
         SceneManager.LoadScene("Loader");
         for (int i = 0; i < 3; i++)
             commands.Frame();

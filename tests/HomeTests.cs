@@ -8,14 +8,6 @@ using Xunit;
 /// </summary>
 public class HomeTests : Play
 {
-    void ToHome(int coins = 0)
-    {
-        CreateFirstProfile("Ann");
-        Profile.Coins = coins;
-        Profile.Save("parameters");
-        Type("click Play", "click Close Comic");
-    }
-
     [Fact]
     public void PlayWithoutCasualGoesHomeWithTheCoinsShown()
     {

@@ -41,4 +41,33 @@ public abstract class Play : Fresh
         Boot();
         Type("set Profile Name " + name, "click Create");
     }
+
+    protected void ToHome(int coins = 0)
+    {
+        CreateFirstProfile("Ann");
+        Profile.Coins = coins;
+        Profile.Save("parameters");
+        Type("click Play", "click Close Comic");
+    }
+
+    /// <summary>Opens a level from Home's level select in the given difficulty (opening the window picks Casual).</summary>
+    protected void ToLevel(int world, int level, Difficulty difficulty = Difficulty.None)
+    {
+        ToHome();
+        Profile.OpenLevel(world, 1);
+        Profile.OpenLevel(world, level);
+        if (difficulty != Difficulty.None)
+            Type("click Options", "click Difficulty", difficulty == Difficulty.Advenced ? "click Advanced" : "wait 0", "click Close Difficulty", "click Close Options");
+        Type("hover World " + (world - 1), "down 0", "up 0", "hover Level " + (level - 1), "down 0", "up 0", "wait 0.1");
+    }
+
+    protected static string Cell(int row, int column) => "Cell(Clone) " + (row * GameplayController.Instance.ColomnsCount + column);
+
+    /// <summary>A stroke from one cell to another with a mouse button, then time to paint it.</summary>
+    protected void Stroke(int button, (int row, int column) from, (int row, int column) to)
+    {
+        Type("hover " + Cell(from.row, from.column), "down " + button, "hover " + Cell(to.row, to.column), "up " + button, "wait 0.3");
+    }
+
+    protected string ShownCell(int row, int column) => Type("show " + Cell(row, column)).Replace("\r", "");
 }
