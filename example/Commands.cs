@@ -166,6 +166,8 @@ public class Commands
             line.Append(" at " + transform.localPosition);
         if (transform.localScale != Vector3.one)
             line.Append(" scale " + transform.localScale);
+        if (transform.rotation.eulerAngles != Vector3.zero)
+            line.Append(" turned " + transform.rotation.eulerAngles);
         foreach (Component component in transform.gameObject.GetComponents<Component>())
             Describe(component, line);
         output.WriteLine(line);

@@ -215,7 +215,7 @@ public static class GameplayScene
         TutorialStep done = Step(page, 3, "Done Step", 30f, texts, "Got It");
         welcome.ButtonEvent.AddPersistentListener(page, "NextStep");
         paint.Enabled.AddPersistentListener(gameplay, "DisableCellColiderByRows", 0);
-        paint.CellsDoneEvent.AddPersistentListener(gameplay, "EnableCellColider");
+        paint.Disabled.AddPersistentListener(gameplay, "EnableCellColider");
         paint.CellsDoneEvent.AddPersistentListener(page, "NextStep");
         paint.NoActionEvent.AddPersistentListener(paint, "ActiveEvent", 0);
         paint.OtherEvents[0].AddPersistentListener(Make("Reminder", paint.gameObject, false), "SetActive", true);

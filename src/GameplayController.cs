@@ -1030,9 +1030,8 @@ public class GameplayController : MonoBehaviour
                 Cells[(int)value.Index.x][(int)value.Index.y - 1].Hint();
             }
             catch { }
-            // Level 2 is assumed to run a tutorial page that waits for a hint. CurrentPage is used
-            // without a null check.
-            if (Profile.CurrentLevel == 2)
+            // Level 2 of world 1 runs a tutorial page that waits for a hint; other worlds have none.
+            if (Profile.CurrentLevel == 2 && Profile.CurrentWorld == 1)
             {
                 TutorialController.Instance.CurrentPage.NextStep();
             }
