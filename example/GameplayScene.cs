@@ -100,7 +100,8 @@ public static class GameplayScene
         GameObject tutorial = Make("Tutorial", root);
         TutorialController controller = tutorial.AddComponent<TutorialController>();
         texts.AddRange(new[] { ("game_over_txt", gameOverText), ("game_back_to_gameplay_txt", backText), ("game_cross_mode_txt", Text("Label", cross.gameObject)) });
-        Set(controller, "pages", new List<TutorialPage> { CreatePaintingPage(tutorial, gameplay, controller, texts), CreateHintPage(tutorial, hintList[1], texts) });
+        Set(controller, "pages", new List<TutorialPage> { CreatePaintingPage(tutorial, gameplay, controller, hider.GetComponent<ObjectHider>(), texts),
+            CreateHintPage(tutorial, gameplay, hintList[1], texts) });
 
         Camera();
         Localize(root, texts.ToArray());
@@ -205,7 +206,7 @@ public static class GameplayScene
     }
 
     /// <summary>World 1 level 1: a welcome, the first row to paint (only that row answers), a last word.</summary>
-    static TutorialPage CreatePaintingPage(GameObject tutorial, GameplayController gameplay, TutorialController controller, List<(string, TextMeshProUGUI)> texts)
+    static TutorialPage CreatePaintingPage(GameObject tutorial, GameplayController gameplay, TutorialController controller, ObjectHider hider, List<(string, TextMeshProUGUI)> texts)
     {
         TutorialPage page = Add<TutorialPage>(Make("Painting Tutorial", tutorial, false), "pageLevel", 1);
         Button("Skip Tutorial", page.gameObject, controller, "Skip");
@@ -219,18 +220,22 @@ public static class GameplayScene
         paint.CellsDoneEvent.AddPersistentListener(page, "NextStep");
         paint.NoActionEvent.AddPersistentListener(paint, "ActiveEvent", 0);
         paint.OtherEvents[0].AddPersistentListener(Make("Reminder", paint.gameObject, false), "SetActive", true);
+        done.Enabled.AddPersistentListener(hider, "ActivedWithWaitTime", 0.5f);
+        done.Disabled.AddPersistentListener(hider, "DisableWithWaitTime", 1f);
         done.ButtonEvent.AddPersistentListener(page, "NextStep");
         Set(page, "pageSteps", new List<TutorialStep> { welcome, paint, done });
         return page;
     }
 
-    /// <summary>World 1 level 2: the second hint is armed; AddToPaintStack moves the page on once it is used.</summary>
-    static TutorialPage CreateHintPage(GameObject tutorial, Hint hint, List<(string, TextMeshProUGUI)> texts)
+    /// <summary>World 1 level 2: the second hint is armed for the middle column; AddToPaintStack moves the page on once it is used.</summary>
+    static TutorialPage CreateHintPage(GameObject tutorial, GameplayController gameplay, Hint hint, List<(string, TextMeshProUGUI)> texts)
     {
         TutorialPage page = Add<TutorialPage>(Make("Hint Tutorial", tutorial, false), "pageLevel", 2);
         TutorialStep use = Step(page, 1, "Hint Step", 30f, texts);
         TutorialStep done = Step(page, 2, "Hint Done Step", 30f, texts, "Got It");
         use.Enabled.AddPersistentListener(hint, "Use");
+        use.Enabled.AddPersistentListener(gameplay, "DisableCellColiderByColomns", 2);
+        use.Disabled.AddPersistentListener(gameplay, "EnableCellColider");
         done.ButtonEvent.AddPersistentListener(page, "NextStep");
         Set(page, "pageSteps", new List<TutorialStep> { use, done });
         return page;

@@ -37,6 +37,7 @@ public static class HomeScene
         GameObject levels = Make("Level Select", root, false);
         TextMeshProUGUI worldName = Text("Selected World", levels);
         Button levelsBack = Button("Back To Worlds", levels, home, "EnableLevelSelect", false);
+        levelsBack.onClick.AddPersistentListener(home, "EnableWorldSelect", true);
         GameObject page = Make("Level Page", levels);
         for (int i = 1; i <= Startup.Levels / Startup.Worlds; i++)
             CreateLevelTile(page, i);

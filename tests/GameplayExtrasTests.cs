@@ -99,6 +99,8 @@ public class GameplayExtrasTests : Play
 
         Stroke(0, (0, 1), (0, 3));
         Assert.Contains("Finish the picture", Shown("Step Text"));
+        Type("wait 1");
+        Assert.Equal("Side Panel", Shown("Side Panel"));
         Type("click Got It");
         Assert.False(TutorialController.Instance.TutorialIsActive());
         Stroke(0, (1, 0), (1, 0));
@@ -116,9 +118,11 @@ public class GameplayExtrasTests : Play
 
         Profile.OpenLevel(1, 2);
         Type("click Menu", "click Home", "hover Level 1", "down 0", "up 0", "wait 0.1");
-        Assert.Equal(("Hint Step", true), (TutorialController.Instance.CurrentPage.PageSteps[0].name, GameplayController.Instance.UseHint));
+        Assert.Equal(("Hint Step", true, false), (TutorialController.Instance.CurrentPage.PageSteps[0].name, GameplayController.Instance.UseHint,
+            GameplayController.Instance.Cells[1][0].Collider.enabled));
         Type("hover " + Cell(1, 2), "down 0", "up 0", "wait 0.1");
         Assert.Contains("Hints need time", Shown("Step Text"));
+        Assert.True(GameplayController.Instance.Cells[1][0].Collider.enabled);
         Type("click Got It");
         Assert.False(TutorialController.Instance.TutorialIsActive());
     }
