@@ -228,8 +228,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children?.Count ?? 0;
-        public Transform GetChild(int index) => children[index];
 
         public Vector3 localPosition { get => local; set => local = value; }
         public Vector3 localScale { get => scaleSet ? scale : Vector3.one; set { scale = value; scaleSet = true; } }

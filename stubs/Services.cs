@@ -10,19 +10,11 @@ namespace UnityEngine
     public enum KeyCode
     {
         None,
-        Escape,
-        Return,
-        Space,
         F1,
         Keypad0,
         Keypad1,
         Keypad2,
         Keypad3,
-        Keypad4,
-        Keypad5,
-        Keypad6,
-        Keypad7,
-        Keypad8,
         Keypad9
     }
 
@@ -228,10 +220,6 @@ namespace UnityEngine
     }
 
     public class Collider2D : Behaviour
-    {
-    }
-
-    public class BoxCollider2D : Collider2D
     {
     }
 

@@ -136,7 +136,6 @@ namespace UnityEngine.UI
         public UnityEvent<string> onValueChanged = new UnityEvent<string>();
 
         public int caretPosition { get; set; }
-        public bool isFocused { get; private set; }
 
         public string text
         {
@@ -151,7 +150,10 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() => isFocused = true;
+        /// <summary>Gives the field the keyboard; here typing comes from the host's set command.</summary>
+        public void ActivateInputField()
+        {
+        }
     }
 
     public class Image : Behaviour
