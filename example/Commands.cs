@@ -36,7 +36,6 @@ public class Commands
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return true;
-        string argument = words.Length > 1 ? string.Join(' ', words.Skip(1)) : string.Empty;
         int frames = 1;
         try
         {
@@ -71,7 +70,7 @@ public class Commands
                     frames = Math.Max(1, (int)Math.Ceiling(Number(words[1]) / Time.deltaTime - 1e-4));
                     break;
                 case "show":
-                    Show(argument);
+                    Show(words);
                     break;
                 default:
                     output.WriteLine("Unknown command: " + words[0]);
@@ -150,10 +149,10 @@ public class Commands
             target.GetComponent<InputField>().text = value;
     }
 
-    void Show(string name)
+    void Show(string[] words)
     {
-        if (name.Length > 0)
-            Print(Named(("show " + name).Split(' '), o => true, out _).transform, 0);
+        if (words.Length > 1)
+            Print(Named(words, o => true, out _).transform, 0);
         else
             foreach (GameObject root in Engine.Objects.Where(o => o.transform.parent == null && o.activeSelf).ToArray())
                 Print(root.transform, 0);

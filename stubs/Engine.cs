@@ -235,28 +235,20 @@ namespace UnityEngine
             {
                 if (!held.Contains(gameObject))
                     held.Add(gameObject);
-                if (children)
-                    foreach (Transform child in gameObject.transform)
-                        Refresh(child.gameObject);
-                return;
             }
-            foreach (Component component in gameObject.components.ToArray())
-                if (component is MonoBehaviour behaviour)
-                    UpdateState(behaviour);
+            else
+                foreach (Component component in gameObject.components.ToArray())
+                    if (component is MonoBehaviour behaviour)
+                        UpdateState(behaviour);
             if (children)
                 foreach (Transform child in gameObject.transform)
                     Refresh(child.gameObject);
         }
 
-        internal static void UpdateState(MonoBehaviour behaviour)
+        static void UpdateState(MonoBehaviour behaviour)
         {
-            if (behaviour.destroyed || holdCount > 0 && held.Contains(behaviour.gameObject))
+            if (behaviour.destroyed)
                 return;
-            if (holdCount > 0)
-            {
-                held.Add(behaviour.gameObject);
-                return;
-            }
             if (!behaviour.awoken && behaviour.gameObject.activeInHierarchy)
             {
                 behaviour.awoken = true;

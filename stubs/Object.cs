@@ -136,8 +136,8 @@ namespace UnityEngine
                 if (disabled != value)
                     return;
                 disabled = !value;
-                if (this is MonoBehaviour behaviour && owner != null)
-                    Engine.UpdateState(behaviour);
+                if (this is MonoBehaviour && owner != null)
+                    Engine.Refresh(owner, false);
             }
         }
 
