@@ -37,11 +37,11 @@ public class TitleController : MonoBehaviour
   }
 
   /// <summary>
-  /// In Casual mode the difficulty window is offered first. Any other mode goes straight to Home.
+  /// With no difficulty chosen yet the difficulty window is offered first. Once one is chosen, Play goes straight to Home.
   /// </summary>
   public void Play()
   {
-    if(Options.Instance.DifficultyMode == Difficulty.Casual)
+    if(Options.Instance.DifficultyMode == Difficulty.None)
     {
       EnableDifficultyWindow(true);
     }
@@ -64,14 +64,14 @@ public class TitleController : MonoBehaviour
   }
 
   /// <summary>
-  /// Opening the window ticks only the casual toggle, and only when Casual is the current mode.
+  /// Opening the window ticks only the casual toggle, and only when no difficulty is chosen yet, which makes Casual the mode.
   /// Closing it saves options.
   /// </summary>
   public void EnableDifficultyWindow(bool value)
   {
     if(value)
     {
-      if(Options.Instance.DifficultyMode == Difficulty.Casual)
+      if(Options.Instance.DifficultyMode == Difficulty.None)
       {
         CasualModeToggle.isOn = true;
       }

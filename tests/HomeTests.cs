@@ -9,7 +9,7 @@ using Xunit;
 public class HomeTests : Play
 {
     [Fact]
-    public void PlayWithoutCasualGoesHomeWithTheCoinsShown()
+    public void PlayGoesHomeWithTheCoinsShown()
     {
         ToHome(250);
 
@@ -73,7 +73,7 @@ public class HomeTests : Play
     public void TheDueComicOpensOnceAndShowsItsFrames()
     {
         CreateFirstProfile("Ann");
-        Type("click Play");
+        Type("click Play", "click Close Difficulty", "click Play");
         Assert.Equal("Comic Text \"The owl finds an empty picture book.\"", Shown("Comic Text"));
         Assert.True(Game.AnyWindowActive);
 

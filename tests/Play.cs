@@ -42,22 +42,21 @@ public abstract class Play : Fresh
         Type("set Profile Name " + name, "click Create");
     }
 
-    protected void ToHome(int coins = 0)
+    /// <summary>A new profile's first Play offers the difficulty (opening the window picks Casual); once chosen, Play goes Home.</summary>
+    protected void ToHome(int coins = 0, Difficulty difficulty = Difficulty.Casual)
     {
         CreateFirstProfile("Ann");
         Profile.Coins = coins;
         Profile.Save("parameters");
-        Type("click Play", "click Close Comic");
+        Type("click Play", difficulty == Difficulty.Advenced ? "click Advanced" : "wait 0", "click Close Difficulty", "click Play", "click Close Comic");
     }
 
-    /// <summary>Opens a level from Home's level select in the given difficulty (opening the window picks Casual).</summary>
-    protected void ToLevel(int world, int level, Difficulty difficulty = Difficulty.None)
+    /// <summary>Opens a level from Home's level select in the given difficulty.</summary>
+    protected void ToLevel(int world, int level, Difficulty difficulty = Difficulty.Casual)
     {
-        ToHome();
+        ToHome(0, difficulty);
         Profile.OpenLevel(world, 1);
         Profile.OpenLevel(world, level);
-        if (difficulty != Difficulty.None)
-            Type("click Options", "click Difficulty", difficulty == Difficulty.Advenced ? "click Advanced" : "wait 0", "click Close Difficulty", "click Close Options");
         Type("hover World " + (world - 1), "down 0", "up 0", "hover Level " + (level - 1), "down 0", "up 0", "wait 0.1");
     }
 

@@ -96,22 +96,27 @@ public class TitleTests : Play
         Type("click Close Difficulty", "click Close Options");
 
         Assert.Equal(Difficulty.Advenced, (Difficulty)Profile.GetOptions()[4]);
+        Assert.Contains("Scene: Home", Type("click Play", "wait 0"));
     }
 
     [Fact]
-    public void TitlePlayInCasualOffersTheDifficultyAndExitQuits()
+    public void TitlePlayOffersTheDifficultyUntilOneIsChosenAndExitQuits()
     {
         CreateFirstProfile("Ann");
         Type("move 1920 1080", "wait 2");
         Assert.Equal(("Back Layer at (3.00, 2.50, 0.00)", "Main Camera size=5.00", "Logo sprite=Logo en"), (Shown("Back Layer"), Shown("Main Camera"), Shown("Logo")));
 
-        Type("click Options", "click Difficulty", "click Close Difficulty", "click Close Options", "click Play");
+        Type("click Play");
         Assert.Equal("Casual [on]", Shown("Casual"));
-        Type("click Advanced", "click Close Difficulty");
-        Assert.Equal(Difficulty.Advenced, (Difficulty)Profile.GetOptions()[4]);
-
+        Type("click Close Difficulty");
+        Assert.Equal(Difficulty.Casual, (Difficulty)Profile.GetOptions()[4]);
         Type("click Exit", "click Quit");
         Assert.True(Stopped);
+
+        Engine.Reset();
+        Profile.Initialized = false;
+        Boot();
+        Assert.Contains("Scene: Home", Type("click Play", "wait 0"));
     }
 
     [Fact]
