@@ -71,7 +71,7 @@ public class BonusObject : MonoBehaviour
     {
         if(type == 1)
         {
-            if(UnityEngine.Random.Range(1,2) == 1)
+            if(UnityEngine.Random.Range(1,3) == 1)
             {
                 ObjectImage.sprite = Hint1Sprite;
                 CoinsAmountText.gameObject.SetActive(false);

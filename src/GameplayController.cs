@@ -1747,10 +1747,8 @@ public class GameplayController : MonoBehaviour
     /// </summary>
     IEnumerator ShowFinishWindow(int world, int level)
     {
-        // Because of the &&, the wait ends as soon as either the position or the scale has reached
-        // its target, not only when both have. The window can therefore open while the other
-        // animation is still running.
-        while (GridMainObject.transform.localPosition != FinishPosition && GridMainObject.transform.localScale != FinishSize)
+        // The wait ends only when both the position and the scale have reached their targets.
+        while (GridMainObject.transform.localPosition != FinishPosition || GridMainObject.transform.localScale != FinishSize)
         {
             yield return null;
         }

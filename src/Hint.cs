@@ -111,9 +111,15 @@ public class Hint : MonoBehaviour
                     }
                 }
 
+                // With no unfinished cell of the current colour left, the hint is called off.
+                if (collectedCellsForHint.Count == 0)
+                {
+                    Cancel();
+                    break;
+                }
+
                 // Random.Range with int bounds excludes the upper bound, so any unfinished cell of
-                // the current colour can be picked. If no such cell is left the list is empty and
-                // indexing it throws.
+                // the current colour can be picked.
                 CreateHintObject(collectedCellsForHint[Random.Range(0, collectedCellsForHint.Count)]);
                 // Starts the cooldown right away, while the hint object is still flying to the
                 // cell.

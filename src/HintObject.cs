@@ -47,15 +47,13 @@ public class HintObject : MovingObject
         }
 
         // Hides the object first, then reveals the cell and resets the drawing state. It is
-        // destroyed one second later.
+        // destroyed one second later; hiding it stops this coroutine, so the delay is Destroy's.
         gameObject.SetActive(false);
         AudioController.PlaySound(AudioKey.Hint1);
         CurrentCell.Hint();
         GameplayController.Instance.Drawing = false;
         GameplayController.Instance.CurrentDrawingType = DrawingType.None;
         GameplayController.Instance.ResetPaintStack();
-        yield return new WaitForSeconds(1);
-
-        Destroy(gameObject);
+        Destroy(gameObject, 1);
     }
 }

@@ -18,7 +18,7 @@ public class LocalizationModule
         var text = Localizator.GetText(Key);
 
         if (ToLowe == true)
-            text = text.ToUpper();
+            text = text.ToLower();
 
         // Entries without a target are skipped without error.
         if (LocalizableMeshText != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,10 +54,10 @@ public class Logo : MonoBehaviour
         }
 
         // LoadLogo may then replace it with a cached or external logo.
-        LoadLogo();
+        StartCoroutine(LoadLogo());
     }
 
-    private void LoadLogo()
+    private IEnumerator LoadLogo()
     {
         // CurrentLogo is static, so the file is loaded once and reused by every later Logo
         // instance.
@@ -73,11 +74,12 @@ public class Logo : MonoBehaviour
                 if (File.Exists(path))
                 {
                     www = new WWW("file:///" + path);
-                    // WWW is read right after it is created, with no yield, so this relies on
-                    // local file access completing at once. Pivot is bottom-left at 10 pixels per
-                    // unit.
+                    // The texture is read once the request has completed. Pivot is bottom-left at
+                    // 10 pixels per unit.
+                    yield return www;
                     CurrentLogo = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0), 10.0f);
                     CurrentImage.sprite = CurrentLogo;
+                    www.Dispose();
                 }
             }
         }

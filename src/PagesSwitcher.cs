@@ -90,7 +90,8 @@ public class PagesSwitcher : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes the button states for the current page whenever the switcher is shown.
+    /// Refreshes the button states for the current page whenever the switcher is shown, and resumes
+    /// a slide that hiding it cut off.
     /// </summary>
     private void OnEnable()
     {
@@ -111,6 +112,9 @@ public class PagesSwitcher : MonoBehaviour
             PreviosPageButton.Disabled();
             NextPageButton.Disabled();
         }
+
+        if (MovingPage)
+            StartCoroutine(MovePages(StartPagePosition + StepPagePosition * CurrentPage));
     }
 
 
@@ -147,6 +151,8 @@ public class PagesSwitcher : MonoBehaviour
     /// </summary>
     public void LastPage()
     {
+        StopAllCoroutines();
+        MovingPage = false;
         CurrentPage = MaxPages - 1;
         PreviosPageButton.Enabled();
         NextPageButton.Disabled();
@@ -157,6 +163,8 @@ public class PagesSwitcher : MonoBehaviour
 
     public void ResetPage()
     {
+        StopAllCoroutines();
+        MovingPage = false;
         CurrentPage = 0;
         PreviosPageButton.Disabled();
         NextPageButton.Enabled();

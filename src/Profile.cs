@@ -572,16 +572,21 @@ public class Profile:MonoBehaviour
             try
             {
                 // Any failure here, such as a missing file, a missing folder, bad XML or a missing
-                // root, falls through to building a new empty file. An unreadable file is
-                // therefore replaced on the next save, and its contents are lost.
+                // root, falls through to building a new empty file. An unreadable file is first
+                // copied aside, so its contents are kept.
                 Profile.Document.Load(Profile.Path + "/" + ProfileConstant.FileName);
                 // The document's first child is taken to be the general root element. An XML
                 // declaration in front of it would make this cast throw.
                 XmlElement general = (XmlElement)Profile.Document.FirstChild;
                 Profile.SelectedProfile = general.GetAttribute(ProfileConstant.SelectPlayerAttributeName);
             }
-            catch
+            catch (Exception exception)
             {
+                if (File.Exists(Profile.Path + "/" + ProfileConstant.FileName))
+                {
+                    Debug.LogError(exception.Message);
+                    File.Copy(Profile.Path + "/" + ProfileConstant.FileName, Profile.Path + "/" + ProfileConstant.FileName + ".bak", true);
+                }
                 Directory.CreateDirectory(Profile.Path);
                 XmlNode general = Profile.Document.CreateElement(ProfileConstant.GeneralNodeName);
                 ((XmlElement)general).SetAttribute(ProfileConstant.SelectPlayerAttributeName, string.Empty);
@@ -1069,10 +1074,9 @@ public class Profile:MonoBehaviour
     {
         try
         {
-            // The comparison uses the stored stars of CurrentWorld/CurrentLevel, not of the world
-            // and level parameters. When that level is not found, indexing the empty list throws,
-            // and the catch writes without comparing.
-            int currentCountStars = (int)GetLevelState(CurrentWorld, CurrentLevel)[1];
+            // The comparison uses the stored stars of the given world and level. When that level
+            // is not found, indexing the empty list throws, and the catch writes without comparing.
+            int currentCountStars = (int)GetLevelState(world, level)[1];
             // Fewer stars than already stored are not written, so a replay never lowers a score.
             // The state is skipped along with them.
             if (currentCountStars <= stars)

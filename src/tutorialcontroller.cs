@@ -16,8 +16,8 @@ public class TutorialController : MonoBehaviour
 
     /// <summary>
     /// In world 1, a page whose PageLevel equals the current level is shown and ends the search. A
-    /// level-0 page is shown while TutorialEnable is true. It then clears the flag and saves, but
-    /// the loop continues, so a later level match also becomes active and replaces CurrentPage.
+    /// level-0 page is shown while TutorialEnable is true. It then clears the flag, saves and also
+    /// ends the search, so one page at a time is active.
     /// </summary>
     private void Awake() 
     {
@@ -37,6 +37,7 @@ public class TutorialController : MonoBehaviour
                 CurrentPage = Pages[i];
                 Profile.TutorialEnable = false;
                 Profile.Save("parameters");
+                break;
             }
         }        
     }

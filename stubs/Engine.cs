@@ -14,6 +14,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
+        internal static readonly List<(Object obj, double due)> timedDestroys = new List<(Object, double)>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
@@ -61,6 +62,7 @@ namespace UnityEngine
                     DestroyNow(gameObject);
             objects.Clear();
             destroyQueue.Clear();
+            timedDestroys.Clear();
             coroutines.Clear();
             invokes.Clear();
             Exceptions.Clear();
@@ -113,6 +115,10 @@ namespace UnityEngine
                     Call(invocation.owner, invocation.method, 0, null);
 
             SendToAll("OnGUI", true);
+
+            foreach ((Object obj, double due) in timedDestroys.ToArray())
+                if (time >= due - 1e-6 && timedDestroys.Remove((obj, due)))
+                    Object.Destroy(obj);
 
             while (destroyQueue.Count > 0)
             {

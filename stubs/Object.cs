@@ -52,6 +52,13 @@ namespace UnityEngine
                 Engine.destroyQueue.Add(obj);
         }
 
+        /// <summary>Takes effect at the end of the frame in which that much game time has passed.</summary>
+        public static void Destroy(Object obj, float t)
+        {
+            if (obj)
+                Engine.timedDestroys.Add((obj, Engine.time + t));
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject gameObject = target as GameObject ?? (target as Component)?.gameObject;

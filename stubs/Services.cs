@@ -169,7 +169,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads a local file at once; a PNG's size comes from its header, the picture stays blank.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public WWW(string url)
         {
@@ -187,6 +187,9 @@ namespace UnityEngine
         }
 
         public Texture2D texture { get; }
+
+        /// <summary>The file was read whole when the request was made, so there is nothing to release.</summary>
+        public void Dispose() { }
     }
 
     public class Animator : Behaviour

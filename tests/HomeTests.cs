@@ -46,6 +46,9 @@ public class HomeTests : Play
 
         Type("click Next Page", "wait 0.5");
         Assert.Equal(("Level Page at (-800.00, 0.00, 0.00)", "Next Page (can't be clicked)"), (Shown("Level Page"), Shown("Next Page")));
+
+        Type("click Previous Page", "click Back To Worlds", "hover World", "down 0", "up 0", "click Next Page", "wait 0.5");
+        Assert.Equal("Level Page at (-800.00, 0.00, 0.00)", Shown("Level Page"));
     }
 
     [Fact]

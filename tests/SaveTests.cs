@@ -27,6 +27,11 @@ public class SaveTests : Fresh
         Assert.True(File.Exists(SaveFile));
         Assert.False(Profile.HasProfiles());
         Assert.True(LoaderController.Instance.ProfileReady);
+
+        File.WriteAllText(SaveFile, "<unreadable");
+        Profile.Initialized = false;
+        new GameObject("Profile").AddComponent<Profile>().Initialize();
+        Assert.Equal("<unreadable", File.ReadAllText(SaveFile + ".bak"));
     }
 
     [Fact]
@@ -49,8 +54,10 @@ public class SaveTests : Fresh
 
         Profile.SaveLevel(1, 1, true, 3);
         Profile.SaveLevel(1, 1, true, 1);
+        Profile.SaveLevel(1, 2, true, 0);
 
         Assert.Equal(3, Profile.GetLevelState(1, 1)[1]);
+        Assert.Equal(new List<object> { true, 0 }, Profile.GetLevelState(1, 2));
     }
 
     [Fact]
