@@ -55,7 +55,7 @@ public class HomeController : MonoBehaviour
     public GameObject LevelSelectObject { get => levelSelectObject; set => levelSelectObject = value; }
     public PagesSwitcher LevelPageSwitcher { get => levelPageSwitcher; set => levelPageSwitcher = value; }
 
-    public PagesSwitcher ShopPageSwithcer { get => shopPageSwitcher; set => shopPageSwitcher = value; }
+    public PagesSwitcher ShopPageSwitcher { get => shopPageSwitcher; set => shopPageSwitcher = value; }
     public GameObject ShopPage { get => shopPage; set => shopPage = value; }
     public GameObject ShopMainObject { get => shopMainObject; set => shopMainObject = value; }
 
@@ -67,7 +67,7 @@ public class HomeController : MonoBehaviour
         // StepPosition through HomeController.Instance.
         Instance = this;
 
-        ShopPageSwithcer.CurrentPage = 0;
+        ShopPageSwitcher.CurrentPage = 0;
 
         // ObjectsState needs at least Objects.Count entries, and entry i belongs to Objects[i].
         ObjectsState = Profile.GetObjectsState();
@@ -112,8 +112,8 @@ public class HomeController : MonoBehaviour
         if(localIndex > 0)
         {
             // For example, 8 locked objects give MaxPages 3.
-            ShopPageSwithcer.MaxPages = localIndex - 5;
-            ShopPageSwithcer.SetPage();
+            ShopPageSwitcher.MaxPages = localIndex - 5;
+            ShopPageSwitcher.SetPage();
         }
         else
         {
@@ -151,13 +151,13 @@ public class HomeController : MonoBehaviour
 
         if(localIndex > 0)
         {
-            ShopPageSwithcer.MaxPages = localIndex - 5;
+            ShopPageSwitcher.MaxPages = localIndex - 5;
 
             // Keeps the current shop page in range when buying shrinks the page count.
-            if (ShopPageSwithcer.CurrentPage > ShopPageSwithcer.MaxPages - 1)
+            if (ShopPageSwitcher.CurrentPage > ShopPageSwitcher.MaxPages - 1)
             {
-                ShopPageSwithcer.CurrentPage = ShopPageSwithcer.MaxPages - 1;
-                ShopPageSwithcer.SetPage();
+                ShopPageSwitcher.CurrentPage = ShopPageSwitcher.MaxPages - 1;
+                ShopPageSwitcher.SetPage();
             }
         }
         else

@@ -10,14 +10,14 @@ public class LocalizationModule
 
     public string Key { get => key; set => key = value; }
     public TextMeshProUGUI LocalizableMeshText { get => localizableMeshText; set => localizableMeshText = value; }
-    public bool ToLowe { get => toLower; set => toLower = value; }
+    public bool ToLower { get => toLower; set => toLower = value; }
 
     public void LocalizeText()
     {
         // The text is fetched even when no target is assigned.
         var text = Localizator.GetText(Key);
 
-        if (ToLowe == true)
+        if (ToLower == true)
             text = text.ToLower();
 
         // Entries without a target are skipped without error.

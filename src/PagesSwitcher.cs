@@ -83,7 +83,7 @@ public class PagesSwitcher : MonoBehaviour
         set { nextPageButton = value; }
     }
 
-    public ButtonState PreviosPageButton
+    public ButtonState PreviousPageButton
     {
         get { return previousPageButton; }
         set { previousPageButton = value; }
@@ -98,9 +98,9 @@ public class PagesSwitcher : MonoBehaviour
         if (MaxPages > 0)
         {
             if (CurrentPage == 0)
-                PreviosPageButton.Disabled();
+                PreviousPageButton.Disabled();
             else
-                PreviosPageButton.Enabled();
+                PreviousPageButton.Enabled();
 
             if (CurrentPage == MaxPages - 1)
                 NextPageButton.Disabled();
@@ -109,7 +109,7 @@ public class PagesSwitcher : MonoBehaviour
         }
         else
         {
-            PreviosPageButton.Disabled();
+            PreviousPageButton.Disabled();
             NextPageButton.Disabled();
         }
 
@@ -154,7 +154,7 @@ public class PagesSwitcher : MonoBehaviour
         StopAllCoroutines();
         MovingPage = false;
         CurrentPage = MaxPages - 1;
-        PreviosPageButton.Enabled();
+        PreviousPageButton.Enabled();
         NextPageButton.Disabled();
         // A page's position is Start + Step*index, e.g. a step of (-800,0,0) puts page 2 at Start
         // - 1600 on x.
@@ -166,7 +166,7 @@ public class PagesSwitcher : MonoBehaviour
         StopAllCoroutines();
         MovingPage = false;
         CurrentPage = 0;
-        PreviosPageButton.Disabled();
+        PreviousPageButton.Disabled();
         NextPageButton.Enabled();
         Page.transform.localPosition = StartPagePosition;
     }
@@ -177,9 +177,9 @@ public class PagesSwitcher : MonoBehaviour
         if (MaxPages > 0)
         {
             if (CurrentPage == 0)
-                PreviosPageButton.Disabled();
+                PreviousPageButton.Disabled();
             else
-                PreviosPageButton.Enabled();
+                PreviousPageButton.Enabled();
 
             if (CurrentPage == MaxPages - 1)
                 NextPageButton.Disabled();
@@ -188,7 +188,7 @@ public class PagesSwitcher : MonoBehaviour
         }
         else
         {
-            PreviosPageButton.Disabled();
+            PreviousPageButton.Disabled();
             NextPageButton.Disabled();
         }
     }
@@ -203,9 +203,9 @@ public class PagesSwitcher : MonoBehaviour
         if (MaxPages > 0)
         {
             if (CurrentPage == 0)
-                PreviosPageButton.Disabled();
+                PreviousPageButton.Disabled();
             else
-                PreviosPageButton.Enabled();
+                PreviousPageButton.Enabled();
 
             if (CurrentPage == MaxPages - 1)
                 NextPageButton.Disabled();
@@ -214,7 +214,7 @@ public class PagesSwitcher : MonoBehaviour
         }
         else
         {
-            PreviosPageButton.Disabled();
+            PreviousPageButton.Disabled();
             NextPageButton.Disabled();
         }
     }

@@ -41,7 +41,7 @@ public class TutorialStep : MonoBehaviour
     public UnityEvent RightMouseButtonDown { get { return rightMouseButtonDown; } set { rightMouseButtonDown = value; } }
     public UnityEvent ButtonEvent { get { return buttonEvent; } set { buttonEvent = value; } }
     public UnityEvent NoActionEvent { get { return noActionEvent; } set { noActionEvent = value; } }
-    public UnityEvent DisableActionEvenet { get { return disableActionEvent; } set { disableActionEvent = value; } }
+    public UnityEvent DisableActionEvent { get { return disableActionEvent; } set { disableActionEvent = value; } }
     public UnityEvent CellsDoneEvent { get { return cellsDoneEvent; } set { cellsDoneEvent = value; } }
 
     public List<UnityEvent> OtherEvents { get { return otherEvents; } set { otherEvents = value; } }
@@ -91,16 +91,16 @@ public class TutorialStep : MonoBehaviour
 
         // Fires on button release. If both buttons are released in the same frame, only the left
         // one is handled.
-        if(Input.GetMouseButtonUp(0)) { LeftMouseButtonDown.Invoke(); DisableActionEvenet.Invoke(); CurrentNoActionTime = 0; }
-        else if(Input.GetMouseButtonUp(1)) { RightMouseButtonDown.Invoke(); DisableActionEvenet.Invoke(); CurrentNoActionTime = 0; }
+        if(Input.GetMouseButtonUp(0)) { LeftMouseButtonDown.Invoke(); DisableActionEvent.Invoke(); CurrentNoActionTime = 0; }
+        else if(Input.GetMouseButtonUp(1)) { RightMouseButtonDown.Invoke(); DisableActionEvent.Invoke(); CurrentNoActionTime = 0; }
     }
 
     /// <summary>
     /// Listeners are attached before Enabled runs, so handlers of Enabled can rely on the buttons
     /// being wired.
     /// </summary>
-    void OnEnable() { Initialize(); Enabled.Invoke(); DisableActionEvenet.Invoke(); CurrentNoActionTime = 0; }    
-    void OnDisable() { Finalize(); Disabled.Invoke(); DisableActionEvenet.Invoke(); CurrentNoActionTime = 0; }
+    void OnEnable() { Initialize(); Enabled.Invoke(); DisableActionEvent.Invoke(); CurrentNoActionTime = 0; }    
+    void OnDisable() { Finalize(); Disabled.Invoke(); DisableActionEvent.Invoke(); CurrentNoActionTime = 0; }
 
     /// <summary>
     /// Checks every monitored cell once per frame. Vector2 components are truncated to int and used
@@ -126,12 +126,12 @@ public class TutorialStep : MonoBehaviour
     }
 
     /// <summary>
-    /// An out-of-range index is swallowed. In that case neither DisableActionEvenet nor the timer
+    /// An out-of-range index is swallowed. In that case neither DisableActionEvent nor the timer
     /// reset runs.
     /// </summary>
     public void ActiveEvent(int value)
     {
-        try { OtherEvents[value].Invoke(); DisableActionEvenet.Invoke(); CurrentNoActionTime = 0;  }
+        try { OtherEvents[value].Invoke(); DisableActionEvent.Invoke(); CurrentNoActionTime = 0;  }
         catch {}
     }
 }

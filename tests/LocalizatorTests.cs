@@ -16,7 +16,7 @@ public class LocalizatorTests
         Assert.Equal("no_such_key", Localizator.GetText("no_such_key"));
         Assert.Equal("W$1lcom$1, $1!", Localizator.GetRegexText("title_player_welcome_txt", "e|%s", "$1"));
 
-        LocalizationModule lower = new LocalizationModule { Key = "title_player_welcome_txt", ToLowe = true,
+        LocalizationModule lower = new LocalizationModule { Key = "title_player_welcome_txt", ToLower = true,
             LocalizableMeshText = new GameObject("Text").AddComponent<TextMeshProUGUI>() };
         lower.LocalizeText();
         Assert.Equal("welcome, %s!", lower.LocalizableMeshText.text);
