@@ -40,8 +40,8 @@ public class CameraNormolizer : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        float screenWidth = (float)Screen.width;
-        float screenHeight = (float)Screen.height;
+        float screenWidth = Screen.width;
+        float screenHeight = Screen.height;
         float aspectRatio = widthAspectRatio / heightAspectRatio;
 
         #region V4

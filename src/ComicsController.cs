@@ -90,9 +90,6 @@ public class ComicsSettings
     /// </summary>
     public bool Enable()
     {
-        int currentWorld = Profile.GetMaxOpenWorld();
-        int currentLevel = Profile.GetMaxCompleteLevel();
-
         return World == Profile.GetMaxOpenWorld() && Level == Profile.GetMaxCompleteLevel() && Profile.GetComicsState(MainObject.GetComponent<Comics>().Index - 1);
     }
 }

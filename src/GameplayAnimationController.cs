@@ -10,7 +10,7 @@ public class GameplayAnimationController : MonoBehaviour
     [SerializeField]
     private TextMeshProUGUI animationText;
     [HideInInspector]
-    private int lastRandomText = new int();
+    private int lastRandomText;
 
     public static GameplayAnimationController Instance { get => instance; set => instance = value; }
     public Animator GameplayAnimator { get => gameplayAnimator; set => gameplayAnimator = value; }

@@ -375,13 +375,12 @@ public class GameplayController : MonoBehaviour
                 double r = System.Convert.ToDouble(((XmlElement)levelContent[l]).GetAttribute("R"));
                 double g = System.Convert.ToDouble(((XmlElement)levelContent[l]).GetAttribute("G"));
                 double b = System.Convert.ToDouble(((XmlElement)levelContent[l]).GetAttribute("B"));
-                double a = 255;
-                colors.Add(new Color((float)r, (float)g, (float)b, (float)a));
+                colors.Add(new Color((float)r, (float)g, (float)b, 255f));
                 // This list of distinct colours is passed to each cell. CreateColorButttons later
                 // rebuilds it without the empty colour.
-                if (!CurrentColors.Contains(new Color((float)r, (float)g, (float)b, (float)a)))
+                if (!CurrentColors.Contains(new Color((float)r, (float)g, (float)b, 255f)))
                 {
-                    CurrentColors.Add(new Color((float)r, (float)g, (float)b, (float)a));
+                    CurrentColors.Add(new Color((float)r, (float)g, (float)b, 255f));
                 }
                 l++;
             }
@@ -592,15 +591,8 @@ public class GameplayController : MonoBehaviour
             colorNumberObject.transform.localPosition = new Vector3(0, 0);
             colorNumberObject.name = usedColors[f].ToString();
             List<List<Number>> changerNumbers = new List<List<Number>>();
-            // offset is counted here but not used in the positions below. The left-side version
-            // does use it.
-            float offset = 0;
             for (int i = 0; i < ColomnsCount; i++)
             {
-                if (i % 5 == 0)
-                {
-                    offset += 2;
-                }
                 List<Number> numbers = new List<Number>();
                 List<Cell> colors = new List<Cell>();
                 int j = 0;
@@ -1127,8 +1119,6 @@ public class GameplayController : MonoBehaviour
         // The flag keeps a second button release from starting another pass over the same queue.
         DrawingCoroutineActive = true;
         Color tempColor = CurrentColor;
-        // tempMistakesCount is captured here and not read afterwards.
-        int tempMistakesCount = MistakesCount;
         for (int i = 0; i < CellsMustPainted.Count; i++)
         {
             // If the player changes colour while the coroutine is running, the remaining cells are

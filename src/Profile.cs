@@ -760,8 +760,8 @@ public class Profile:MonoBehaviour
     private static void CreateOptions(XmlNode player)
     {
         XmlElement options = Profile.Document.CreateElement(ProfileConstant.PlayerOptionsNodeName);
-        options.SetAttribute(ProfileConstant.PlayerMusicVolumeAttributeName, Encrypter.Encrypt(((float)(0.5)).ToString()));
-        options.SetAttribute(ProfileConstant.PlayerSoundVolumeAttributeName, Encrypter.Encrypt(((float)(0.5)).ToString()));
+        options.SetAttribute(ProfileConstant.PlayerMusicVolumeAttributeName, Encrypter.Encrypt(0.5f.ToString()));
+        options.SetAttribute(ProfileConstant.PlayerSoundVolumeAttributeName, Encrypter.Encrypt(0.5f.ToString()));
         options.SetAttribute(ProfileConstant.PlayerEnableFullScreenAttributeName, Encrypter.Encrypt(Screen.fullScreen.ToString()));
         options.SetAttribute(ProfileConstant.PlayerEnableGameCursorAttributeName, Encrypter.Encrypt(true.ToString()));
         options.SetAttribute(ProfileConstant.PlayerDifficultyModeAttributeName, Encrypter.Encrypt(Difficulty.None.ToString()));
@@ -776,10 +776,10 @@ public class Profile:MonoBehaviour
     private static void CreatePlayerParameters(XmlNode player)
     {
         XmlElement parameters = Profile.Document.CreateElement(ProfileConstant.PlayerParametersNodeName);
-        parameters.SetAttribute(ProfileConstant.PlayerCurrentWorldAttributeName, Encrypter.Encrypt(((int)1).ToString() + string.Empty));
-        parameters.SetAttribute(ProfileConstant.PlayerCurrentLevelAttributeName, Encrypter.Encrypt(((int)1).ToString() + string.Empty));
+        parameters.SetAttribute(ProfileConstant.PlayerCurrentWorldAttributeName, Encrypter.Encrypt(1.ToString()));
+        parameters.SetAttribute(ProfileConstant.PlayerCurrentLevelAttributeName, Encrypter.Encrypt(1.ToString()));
         parameters.SetAttribute(ProfileConstant.PlayerTutorialEnableAttributeName, Encrypter.Encrypt(true.ToString()));
-        parameters.SetAttribute(ProfileConstant.PlayerCoinsCountAttributeName, Encrypter.Encrypt(((int)0).ToString() + string.Empty));
+        parameters.SetAttribute(ProfileConstant.PlayerCoinsCountAttributeName, Encrypter.Encrypt(0.ToString()));
 
         player.AppendChild(parameters);
     }
@@ -817,7 +817,7 @@ public class Profile:MonoBehaviour
         for (int i = 0; i < Game.WorldsCount; i++)
         {
             XmlElement levels = Profile.Document.CreateElement(ProfileConstant.WorldNodeName);
-            levels.SetAttribute(ProfileConstant.WorldNumberAttributeName, (i + 1).ToString() + string.Empty);
+            levels.SetAttribute(ProfileConstant.WorldNumberAttributeName, (i + 1).ToString());
 
             // Each world gets LevelsCount / WorldsCount levels, numbered from 1. Integer division
             // drops any remainder, so 52 levels over 5 worlds gives 10 per world.
@@ -826,7 +826,7 @@ public class Profile:MonoBehaviour
                 XmlElement level = Profile.Document.CreateElement(ProfileConstant.LevelNodeName);
                 level.SetAttribute(ProfileConstant.LevelNumberAttributeName, (j + 1).ToString());
                 level.SetAttribute(ProfileConstant.LevelStateAttributeName, Encrypter.Encrypt(false.ToString()));
-                level.SetAttribute(ProfileConstant.LevelStarsCountAttributeName, Encrypter.Encrypt(((int)0).ToString()));
+                level.SetAttribute(ProfileConstant.LevelStarsCountAttributeName, Encrypter.Encrypt(0.ToString()));
 
                 levels.AppendChild(level);
             }
@@ -1307,10 +1307,10 @@ public class Profile:MonoBehaviour
         if(type == "parameters")
         {
             XmlElement parameters = (XmlElement)GetNodeOfElement(ProfileConstant.PlayerParametersNodeName);
-            parameters.SetAttribute(ProfileConstant.PlayerCurrentWorldAttributeName, Encrypter.Encrypt(Profile.CurrentWorld.ToString() + string.Empty));
-            parameters.SetAttribute(ProfileConstant.PlayerCurrentLevelAttributeName, Encrypter.Encrypt(Profile.CurrentLevel.ToString() + string.Empty));
-            parameters.SetAttribute(ProfileConstant.PlayerTutorialEnableAttributeName, Encrypter.Encrypt(Profile.TutorialEnable.ToString() + string.Empty));
-            parameters.SetAttribute(ProfileConstant.PlayerCoinsCountAttributeName, Encrypter.Encrypt(Profile.Coins.ToString() + string.Empty));
+            parameters.SetAttribute(ProfileConstant.PlayerCurrentWorldAttributeName, Encrypter.Encrypt(Profile.CurrentWorld.ToString()));
+            parameters.SetAttribute(ProfileConstant.PlayerCurrentLevelAttributeName, Encrypter.Encrypt(Profile.CurrentLevel.ToString()));
+            parameters.SetAttribute(ProfileConstant.PlayerTutorialEnableAttributeName, Encrypter.Encrypt(Profile.TutorialEnable.ToString()));
+            parameters.SetAttribute(ProfileConstant.PlayerCoinsCountAttributeName, Encrypter.Encrypt(Profile.Coins.ToString()));
 
             Save();
         }
