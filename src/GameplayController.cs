@@ -444,7 +444,7 @@ public class GameplayController : MonoBehaviour
         BlackPanel.gameObject.SetActive(true);
         // Each cell counts as 50 units, plus 2 units for each block of 5 and one extra. For
         // example, 10 columns give 500 + (2+1)×2 = 506.
-        BlackPanel.sizeDelta = new Vector2(ColomnsCount * 5 * 10 + ((ColomnsCount / 5) + 1) * 2, LinesCount * 5 * 10 + ((LinesCount / 5) + 1) * 2);
+        BlackPanel.sizeDelta = new Vector2(ColomnsCount * 5 * 10 + ((ColomnsCount / 5) + 1) * Constants.CellsOffset, LinesCount * 5 * 10 + ((LinesCount / 5) + 1) * Constants.CellsOffset);
         BlackPanel.anchoredPosition = new Vector3(BlackPanel.sizeDelta.x / 2, -1 * (BlackPanel.sizeDelta.y / 2));
 
         // startPosition is the centre of the top-left cell, measured from the centre of the grid
@@ -472,7 +472,7 @@ public class GameplayController : MonoBehaviour
             {
                 // A 2-unit gap goes before every fifth row and column, divided by the grid scale
                 // so that the gap stays 2 units on screen.
-                startPos = new Vector2(startPos.x, startPos.y - (2 / GridMainObject.transform.localScale.y));
+                startPos = new Vector2(startPos.x, startPos.y - (Constants.CellsOffset / GridMainObject.transform.localScale.y));
             }
             int l = 0;
             int m = 0;
@@ -480,7 +480,7 @@ public class GameplayController : MonoBehaviour
             {
                 if (m % 5 == 0)
                 {
-                    startPos = new Vector2(startPos.x + (2 / GridMainObject.transform.localScale.x), startPos.y);
+                    startPos = new Vector2(startPos.x + (Constants.CellsOffset / GridMainObject.transform.localScale.x), startPos.y);
                 }
                 // The cell's position uses j and l, which advance together with i and o, so
                 // colors[j][l] matches the cell at row j, column l.
@@ -690,7 +690,7 @@ public class GameplayController : MonoBehaviour
             {
                 if (i % 5 == 0)
                 {
-                    offset += 2;
+                    offset += Constants.CellsOffset;
                 }
                 List<Number> numbers = new List<Number>();
                 List<Cell> colors = new List<Cell>();
