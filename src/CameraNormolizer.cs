@@ -44,10 +44,8 @@ public class CameraNormolizer : MonoBehaviour
         float screenHeight = Screen.height;
         float aspectRatio = widthAspectRatio / heightAspectRatio;
 
-        #region V4
         // For example, with a 16:9 design, size 5 and a 4:3 screen, 1.778*5/1.333 gives 6.67.
         // Narrower screens get a larger size, which keeps the same width visible.
         CurrentCamera.orthographicSize = (aspectRatio * OrthographicSize) / (screenWidth / screenHeight);
-        #endregion
     }
 }

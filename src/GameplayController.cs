@@ -18,7 +18,7 @@ public class GameplayController : MonoBehaviour
     public static GameplayController Instance { get => instance; set => instance = value; }
     private static GameplayController instance;
 
-    #region Dictionaries
+    #region CreateSettings
 
     [HeaderAttribute("Create Settings")]
     [SerializeField] private GameObject gridMainObject;
